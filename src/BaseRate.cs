@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no members; JudgeCalculator uses its own BaseRate method.
+/// </summary>
+public class BaseRate
+{
+}

@@ -1,0 +1,10 @@
+using TMPro;
+
+[System.Serializable]
+public class TagCounterView
+{
+    public CommandTagData tag;
+
+    public TMP_Text title;
+    public TMP_Text text;
+}
