@@ -25,7 +25,7 @@
 
         public void Focus(CameraPreset preset, bool immediate = false)
         {
-            if (preset == CameraPreset.none)
+            if (preset == CameraPreset.None)
             {
                 return;
             }

@@ -12,8 +12,8 @@ public class GameSceneLoader : MonoBehaviour
 
     public void LoadScene(
         SceneType scene,
-        SceneLoadMode mode,
-        bool useFade,
+        SceneLoadMode mode = SceneLoadMode.Single,
+        bool useFade = true,
         Action finished = null)
     {
         // A second request during a load is dropped, and its finished callback is never invoked.

@@ -1,0 +1,6 @@
+public enum AudioCategory
+{
+    BGM,
+    SE,
+    Voice
+}

@@ -1,0 +1,5 @@
+public enum BurstCheckType
+{
+    CanBurst,
+    IsBurst
+}

@@ -1,0 +1,5 @@
+public enum CameraPreset
+{
+    None,
+    MinFace
+}

@@ -1,0 +1,8 @@
+public enum CommandStatisticType
+{
+    Execute,
+    Success,
+    Failure,
+    Burst,
+    Rare
+}

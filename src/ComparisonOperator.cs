@@ -1,0 +1,9 @@
+public enum ComparisonOperator
+{
+    Equal,
+    NotEqual,
+    Greater,
+    GreaterOrEqual,
+    Less,
+    LessOrEqual
+}

@@ -1,0 +1,5 @@
+public enum Live2DMotionPlayMode
+{
+    Force,
+    Normal
+}

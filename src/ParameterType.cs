@@ -1,0 +1,7 @@
+public enum ParameterType
+{
+    Trust,
+    Hypnosis,
+    Voltage,
+    Alert
+}

@@ -1,0 +1,5 @@
+public enum PoseType
+{
+    None,
+    Standing
+}

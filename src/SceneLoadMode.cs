@@ -1,0 +1,5 @@
+public enum SceneLoadMode
+{
+    Single,
+    Additive
+}

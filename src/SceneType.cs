@@ -1,0 +1,6 @@
+public enum SceneType
+{
+    Title,
+    Game,
+    Result
+}

@@ -1,0 +1,6 @@
+public enum StageState
+{
+    Continue,
+    NextDay,
+    GameEnd
+}

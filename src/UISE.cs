@@ -1,0 +1,5 @@
+public enum UISE
+{
+    Click,
+    Hover
+}
