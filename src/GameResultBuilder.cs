@@ -235,10 +235,12 @@ public static class GameResultBuilder
         GameResultData result,
         EventContext context)
     {
-        // Copies the history items into the result's own list.
+        // Copies the history items and the timeline of successful commands into the result's own
+        // lists.
         result.burstHistory.AddRange(
             context.burst.History
         );
+        result.burstTimeline.AddRange(context.progress.Timeline);
 
         result.burstCount =
             result.burstHistory.Count;

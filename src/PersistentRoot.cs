@@ -90,12 +90,11 @@ public class PersistentRoot : MonoBehaviour
     }
 
     /// <summary>
-    /// The carry-over manager gets the recognition manager assigned just before it.
+    /// The carry-over manager gets the recognition manager made in Awake, with its starting states.
     /// </summary>
     private void InitializeManagers()
     {
         persistentEffects.Initialize();
-        Recognition = new RecognitionManager(recognitionDatabase);
         carryOver.Initialize(Recognition);
     }
 }
