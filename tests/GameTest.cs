@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -57,17 +58,24 @@ public abstract class GameTest : IDisposable
 
     protected static string Text(string name) => GameObject.Find(name)?.GetComponent<TMP_Text>().text;
 
-    protected static T Find<T>() where T : Object => Object.FindObjectsOfType<T>(true).FirstOrDefault();
+    protected static T Find<T>() where T : Object => Object.FindObjectsOfType<T>().FirstOrDefault();
 
     protected static bool Playing(string clip) =>
         Object.FindObjectsOfType<AudioSource>().SelectMany(s => s.Playing).Any(p => p.clip.name == clip);
 
-    protected static void SkipDialogue()
+    /// <summary>
+    /// Clicks through the dialogue shown; returns the lines read.
+    /// </summary>
+    protected static List<string> SkipDialogue()
     {
+        var lines = new List<string>();
         for (int i = 0; i < 20 && GameObject.Find("NextButton") != null; i++)
         {
+            lines.Add(Text("Message"));
             Input("click NextButton");
         }
+
+        return lines;
     }
 
     protected static void NewGame()
