@@ -114,9 +114,14 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static void Run(params EventCommand[] commands)
     {
+        EventRunner.Instance.Play(Event(commands), Context);
+        Host.Settle();
+    }
+
+    protected static EventData Event(params EventCommand[] commands)
+    {
         var data = ScriptableObject.CreateInstance<EventData>();
         data.commands = commands.ToList();
-        EventRunner.Instance.Play(data, Context);
-        Host.Settle();
+        return data;
     }
 }
