@@ -33,7 +33,7 @@ public class Live2DController : MonoBehaviour
     private CubismMotionController motionController;
 
     private readonly List<CameraMarker> markers = new List<CameraMarker>();
-    private readonly TargetState currentState = new TargetState();
+    private TargetState currentState => PersistentRoot.Instance.EventContextProvider.Context.target.state;
 
     public static Live2DController Instance { get; private set; }
 
