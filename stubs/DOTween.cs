@@ -29,18 +29,8 @@ namespace DG.Tweening
         internal bool completed;
         internal TweenCallback onComplete;
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (killed || completed)
-            {
-                return;
-            }
-
-            if (complete)
-            {
-                Goto(float.MaxValue);
-            }
-
             killed = true;
         }
 
@@ -268,10 +258,9 @@ namespace DG.Tweening
                 t >= 1f ? start : start + punch * ((float)Math.Sin(t * Math.PI * vibrato) * (1f - t)));
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target)
         {
             DOTween.Kill(target);
-            return 0;
         }
     }
 }

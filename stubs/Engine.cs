@@ -325,9 +325,7 @@ namespace UnityEngine
 
     public enum FullScreenMode
     {
-        ExclusiveFullScreen,
         FullScreenWindow,
-        MaximizedWindow,
         Windowed
     }
 

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-        public override string ToString() => $"{name} ({GetType().Name})";
-
         public static void Destroy(Object obj)
         {
             if (!IsNull(obj))
@@ -53,8 +51,6 @@ namespace UnityEngine
                 go.transform.root.gameObject.dontDestroy = true;
             }
         }
-
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
         /// <summary>
         /// Clones the whole hierarchy with its components and serialized fields; references to
@@ -130,10 +126,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroy;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -146,8 +138,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public GameObject gameObject => this;
 
         internal void Attach(Component component)
         {
@@ -300,14 +290,6 @@ namespace UnityEngine
                 routine.done = true;
             }
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine coroutine in Engine.coroutines.Where(c => c.owner == (object)this))
-            {
-                coroutine.done = true;
-            }
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -332,10 +314,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

@@ -30,8 +30,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     [Serializable]
@@ -95,8 +93,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Abs(float f) => Math.Abs(f);
-
         public static int Abs(int value) => Math.Abs(value);
 
         public static int Min(int a, int b) => Math.Min(a, b);

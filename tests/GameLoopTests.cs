@@ -130,7 +130,7 @@ public class GameLoopTests : GameTest
         Assert.Equal($"{result.burstRate:P1}", Text("ResultBurstRate"));
         Assert.Equal(result.favoriteBurstCommand?.displayName ?? "-", Text("ResultFavorite"));
         Assert.Equal(PersistentRoot.Instance.Recognition.Resolve("See you tomorrow, {You}."), Text("Farewell"));
-        Assert.Empty(Object.FindObjectsOfType<AudioSource>().Where(s => s.name != "BGM" && s.isPlaying));
+        Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.name != "BGM" && s.isPlaying);
     }
 
     [Fact]
