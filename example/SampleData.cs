@@ -119,14 +119,14 @@ public class SampleData
         CommandDatabase.commands = Commands;
 
         var deep = Make<ParameterCondition>("deep_hypnosis", c => c.Initialize(ParameterType.Hypnosis, ComparisonOperator.GreaterOrEqual, 40));
-        var swungTwice = Make<CommandCounterCondition>("swung_twice", c => c.SetCondition(ComparisonOperator.GreaterOrEqual, 1));
-        Scenes.Set(swungTwice, "command", swing);
-        Scenes.Set(swungTwice, "statistic", CommandStatisticType.Success);
+        var swingSucceeded = Make<CommandCounterCondition>("swing_succeeded", c => c.SetCondition(ComparisonOperator.GreaterOrEqual, 1));
+        Scenes.Set(swingSucceeded, "command", swing);
+        Scenes.Set(swingSucceeded, "statistic", CommandStatisticType.Success);
         var hypnosisTag = Make<CommandTagCondition>("hypnosis_tag", c => { c.Initialize(Tags[1]); c.SetCondition(ComparisonOperator.GreaterOrEqual, 2); });
         var noBurst = Make<BurstCondition>("no_burst", c => { c.Initialize(BurstCheckType.IsBurst); c.SetInvert(true); });
         Branches.entries = new List<BranchEntry>
         {
-            new BranchEntry { id = "after_swing", conditions = new List<ConditionBase> { deep, swungTwice, hypnosisTag, noBurst }, eventData = Event("trance", Say("Her eyes glaze over..."), Make<ExpressionCommand>("trance_face", c => c.expressionId = "Smile")) },
+            new BranchEntry { id = "after_swing", conditions = new List<ConditionBase> { deep, swingSucceeded, hypnosisTag, noBurst }, eventData = Event("trance", Say("Her eyes glaze over..."), Make<ExpressionCommand>("trance_face", c => c.expressionId = "Smile")) },
             new BranchEntry { id = "after_swing", conditions = new List<ConditionBase>(), eventData = Event("blink", Say("She blinks slowly.")) }
         };
     }

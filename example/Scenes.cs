@@ -103,6 +103,16 @@ public static class Scenes
         return button;
     }
 
+    /// <summary>
+    /// A title button with its UISoundPlayer, which clicks before the button's own action.
+    /// </summary>
+    private static Button TitleButton(string name, GameObject parent)
+    {
+        Button button = Button(name, parent);
+        button.onClick.AddListener(button.gameObject.AddComponent<UISoundPlayer>().PlayClick);
+        return button;
+    }
+
     private static Slider Slider(string name, GameObject parent, float max = 1f)
     {
         var slider = Child(name, parent).AddComponent<Slider>();
@@ -230,15 +240,10 @@ public static class Scenes
         Set(title, "titleSequence", Data.TitleSequence);
         Text("TitleLogo", root, "- Title -");
 
-        foreach (Type type in new[] { typeof(StartButton), typeof(CarryOverButton) })
-        {
-            GameObject buttonObject = Child(type.Name, root);
-            var button = buttonObject.AddComponent<Button>();
-            var sound = buttonObject.AddComponent<UISoundPlayer>();
-            var behaviour = buttonObject.AddComponent(type);
-            button.onClick.AddListener(sound.PlayClick);
-            button.onClick.AddListener(() => type.GetMethod("OnClick").Invoke(behaviour, null));
-        }
+        var start = TitleButton("StartButton", root).gameObject.AddComponent<StartButton>();
+        start.GetComponent<Button>().onClick.AddListener(start.OnClick);
+        var carryOver = TitleButton("CarryOverButton", root).gameObject.AddComponent<CarryOverButton>();
+        carryOver.GetComponent<Button>().onClick.AddListener(carryOver.OnClick);
 
         GameObject panelObject = Child("HowToPlayPanel", root);
         var panel = panelObject.AddComponent<HowToPlayPanel>();
@@ -253,13 +258,14 @@ public static class Scenes
         Set(panel, "pageText", Text("PageNumber", panelRoot));
         Button("HowToPlayCloseButton", panelRoot, panel.Hide);
 
-        var howToPlay = Child("HowToPlayButton", root).AddComponent<HowToPlayButton>();
+        Button howToPlayButton = TitleButton("HowToPlayButton", root);
+        var howToPlay = howToPlayButton.gameObject.AddComponent<HowToPlayButton>();
         Set(howToPlay, "panel", panel);
-        howToPlay.gameObject.AddComponent<Button>().onClick.AddListener(howToPlay.OnClick);
-        var configButton = Child("ConfigButton", root).AddComponent<ConfigButton>();
-        configButton.gameObject.AddComponent<Button>().onClick.AddListener(configButton.Click);
-        var exit = Child("ExitButton", root).AddComponent<GameExitController>();
-        exit.gameObject.AddComponent<Button>().onClick.AddListener(exit.RequestExit);
+        howToPlayButton.onClick.AddListener(howToPlay.OnClick);
+        Button configButton = TitleButton("ConfigButton", root);
+        configButton.onClick.AddListener(configButton.gameObject.AddComponent<ConfigButton>().Click);
+        Button exitButton = TitleButton("ExitButton", root);
+        exitButton.onClick.AddListener(exitButton.gameObject.AddComponent<GameExitController>().RequestExit);
 
         var audioTest = Child("AudioTest", root).AddComponent<AudioTest>();
         Set(audioTest, "bgm", Data.Cue("bgm_game"));
