@@ -167,12 +167,9 @@ public static class Host
     public static string Screen()
     {
         var screen = new StringBuilder("----\n");
-        foreach (GameObject root in Engine.Roots)
+        foreach (TMP_Text text in Object.FindObjectsOfType<TMP_Text>().Where(t => t.text.Length > 0))
         {
-            foreach (TMP_Text text in root.GetComponentsInChildren<TMP_Text>().Where(t => t.text.Length > 0))
-            {
-                screen.AppendLine($"{text.name}: {text.text}");
-            }
+            screen.AppendLine($"{text.name}: {text.text}");
         }
 
         string buttons = string.Join(", ", Object.FindObjectsOfType<Button>().Where(b => b.interactable).Select(b => b.name));

@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>
         /// Root objects in creation order, kept ones included.
         /// </summary>
-        public static IEnumerable<GameObject> Roots => objects.Where(o => !o.destroyed && o.transform.parent == null).ToList();
+        internal static IEnumerable<GameObject> Roots => objects.Where(o => !o.destroyed && o.transform.parent == null).ToList();
 
         /// <summary>
         /// Whether a load, a Start, a coroutine, a tween, a key or a destroy still waits for a frame.

@@ -4,6 +4,7 @@ using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class TitleTests : GameTest
 {
@@ -39,7 +40,7 @@ public class TitleTests : GameTest
         Host.Settle();
         Assert.Null(Prefs("CarryOverData"));
         Assert.Equal("Day 1", Text("Day"));
-        Assert.Single(Engine.Roots, r => r.name == "Game");
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.parent == null && t.name == "Game");
         Assert.DoesNotContain("Scene load already running", Log.ToString());
     }
 
