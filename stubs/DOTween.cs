@@ -204,17 +204,20 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        private static Tweener Float(object target, Func<float> get, Action<float> set, float endValue, float duration)
+        /// <summary>
+        /// Reads the start value when the tween begins, then sets at(start, eased time) each frame.
+        /// </summary>
+        private static Tweener Value<T>(object target, Func<T> get, Action<T> set, Func<T, float, T> at, float duration)
         {
-            float start = 0f;
-            return DOTween.To(target, duration, () => start = get(), t => set(start + (endValue - start) * t));
+            T start = default;
+            return DOTween.To(target, duration, () => start = get(), t => set(at(start, t)));
         }
 
-        private static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration)
-        {
-            Vector3 start = default;
-            return DOTween.To(target, duration, () => start = get(), t => set(start + (endValue - start) * t));
-        }
+        private static Tweener Float(object target, Func<float> get, Action<float> set, float endValue, float duration) =>
+            Value(target, get, set, (start, t) => start + (endValue - start) * t, duration);
+
+        private static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration) =>
+            Value(target, get, set, (start, t) => start + (endValue - start) * t, duration);
 
         public static Tweener DOFade(this AudioSource target, float endValue, float duration) =>
             Float(target, () => target.volume, v => target.volume = v, endValue, duration);
@@ -225,13 +228,10 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
             Float(target, () => target.alpha, v => target.alpha = v, endValue, duration);
 
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-        {
-            Color start = default;
-            return DOTween.To(target, duration, () => start = target.color, t => target.color = new Color(
+        public static Tweener DOColor(this Graphic target, Color endValue, float duration) =>
+            Value(target, () => target.color, c => target.color = c, (start, t) => new Color(
                 start.r + (endValue.r - start.r) * t, start.g + (endValue.g - start.g) * t,
-                start.b + (endValue.b - start.b) * t, start.a + (endValue.a - start.a) * t));
-        }
+                start.b + (endValue.b - start.b) * t, start.a + (endValue.a - start.a) * t), duration);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, () => target.position, v => target.position = v, endValue, duration);
@@ -239,11 +239,8 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, float endValue, float duration) =>
             Vector(target, () => target.localScale, v => target.localScale = v, Vector3.one * endValue, duration);
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
-        {
-            Vector2 start = default;
-            return DOTween.To(target, duration, () => start = target.anchoredPosition, t => target.anchoredPosition = start + (endValue - start) * t);
-        }
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) =>
+            Value(target, () => target.anchoredPosition, v => target.anchoredPosition = v, (start, t) => start + (endValue - start) * t, duration);
 
         public static Tweener DOOrthoSize(this Camera target, float endValue, float duration) =>
             Float(target, () => target.orthographicSize, v => target.orthographicSize = v, endValue, duration);
@@ -251,12 +248,9 @@ namespace DG.Tweening
         /// <summary>
         /// Shakes the scale around its start value with a fading swing and ends back on it.
         /// </summary>
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-        {
-            Vector3 start = default;
-            return DOTween.To(target, duration, () => start = target.localScale, t => target.localScale =
-                t >= 1f ? start : start + punch * ((float)Math.Sin(t * Math.PI * vibrato) * (1f - t)));
-        }
+        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f) =>
+            Value(target, () => target.localScale, v => target.localScale = v,
+                (start, t) => t >= 1f ? start : start + punch * ((float)Math.Sin(t * Math.PI * vibrato) * (1f - t)), duration);
 
         public static void DOKill(this Component target)
         {

@@ -181,7 +181,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
 
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
@@ -201,7 +201,7 @@ namespace UnityEngine
                 return;
             }
 
-            result.AddRange(go.components.Where(c => !c.destroyed).OfType<T>());
+            result.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform)
             {
                 Collect(child.gameObject, includeInactive, result);
