@@ -212,7 +212,6 @@ public static class Scenes
         Set(carryOver, "persistentEffects", effects);
 
         Set(persistentRoot, "resultStore", resultStore);
-        Set(persistentRoot, "recognitionDatabase", Data.Recognition);
         Set(persistentRoot, "RecognitionDatabase", Data.Recognition);
         Set(persistentRoot, "carryOver", carryOver);
         Set(persistentRoot, "persistentEffects", effects);
