@@ -60,8 +60,7 @@ public class AudioCue : ScriptableObject
         // Avoid repeating the same clip
         AudioClip clip;
 
-        // Rerolls until the pick differs from the last one; this ends only because at least two
-        // entries differ, so a list holding the same clip twice never exits.
+        // Rerolls until the pick differs from the last one, while any entry differs from it.
         do
         {
             clip = clips[
@@ -73,7 +72,8 @@ public class AudioCue : ScriptableObject
         }
         while (
             clips.Length > 1 &&
-            clip == lastClip
+            clip == lastClip &&
+            System.Array.Exists(clips, c => c != lastClip)
         );
 
         lastClip = clip;

@@ -231,6 +231,8 @@ public class EventTests : GameTest
         AudioCue cue = Data.Cue("se_chime");
         string[] picks = Enumerable.Range(0, 10).Select(_ => cue.GetClip().name).ToArray();
         Assert.All(picks.Skip(1).Zip(picks), pair => Assert.NotEqual(pair.First, pair.Second));
+        cue.clips = new[] { cue.clips[0], cue.clips[0] };
+        Assert.True(System.Threading.Tasks.Task.Run(() => cue.GetClip() == cue.GetClip()).Wait(1000));
     }
 
     [Fact]
