@@ -78,9 +78,15 @@ public class EffectManager : MonoBehaviour
             return;
         }
 
-        currentFade=StartCoroutine(
+        // A zero duration has already finished here, so its handle is not kept.
+        Coroutine fade=StartCoroutine(
             FadeRoutine(from,to,duration,finished)
         );
+
+        if(duration>0f)
+        {
+            currentFade=fade;
+        }
     }
 
     /// <summary>

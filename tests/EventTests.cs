@@ -204,6 +204,12 @@ public class EventTests : GameTest
         Assert.False(second);
         Assert.Equal(1f, fade.color.a);
         Assert.Contains("Fade request ignored", Log.ToString());
+
+        bool afterInstant = false;
+        EffectManager.Instance.FadeIn(0f);
+        EffectManager.Instance.FadeOut(0.5f, () => afterInstant = true);
+        Host.Settle();
+        Assert.True(afterInstant);
     }
 
     [Fact]
