@@ -44,7 +44,10 @@ public class DialogueManager : MonoBehaviour
         if(queue.Count==0)
         {
             panel.Hide();
-            onFinished?.Invoke();
+            // Cleared before the callback, so a later Next does not fire it again.
+            Action temp=onFinished;
+            onFinished=null;
+            temp?.Invoke();
             return;
         }
 

@@ -54,6 +54,13 @@ public class EventTests : GameTest
         Input("click NextButton");
         Assert.Null(GameObject.Find("DialogueRoot"));
         Assert.NotNull(Card("talk"));
+
+        var bye = ScriptableObject.CreateInstance<DialogueData>();
+        bye.lines.Add(new DialogueLine { text = "Bye." });
+        EventRunner.Instance.Play(Event(Command<DialogueCommand>(c => c.dialogue = bye), Command<WaitCommand>(), Chime()), Context);
+        DialogueManager.Instance.Next();
+        DialogueManager.Instance.Next();
+        Assert.False(ChimePlaying());
     }
 
     [Fact]
