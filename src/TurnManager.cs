@@ -32,6 +32,7 @@ public class TurnManager : MonoBehaviour
         }
 
         CurrentTurn=StageManager.Instance.Data.maxTurn;
+        OnTurnChanged?.Invoke(CurrentTurn);
         CurrentDay++;
         OnDayChanged?.Invoke(CurrentDay);
 

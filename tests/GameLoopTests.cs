@@ -84,7 +84,7 @@ public class GameLoopTests : GameTest
         var lines = SkipDialogue();
 
         Assert.Equal("Day 2", Text("Day"));
-        Assert.Equal(2, TurnManager.Instance.CurrentTurn);
+        Assert.Equal((2, "2"), (TurnManager.Instance.CurrentTurn, Text("Turn")));
         Assert.Equal(new[] { "That's enough for today.", "A new day. How about a walk first?" }, lines.TakeLast(2));
         Assert.Equal(0f, GameObject.Find("FadeOverlay").GetComponent<Image>().color.a);
     }
