@@ -136,7 +136,7 @@ public class BurstManager : MonoBehaviour
     public int GetBurstCount(CommandTagData tag)
     {
         // Null or never-seen tags return 0.
-        if (!burstTagCounts.TryGetValue(tag, out int count)) {
+        if (tag == null || !burstTagCounts.TryGetValue(tag, out int count)) {
             return 0;
         }
 

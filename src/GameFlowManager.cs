@@ -48,7 +48,7 @@ public class GameFlowManager : MonoBehaviour
     void Start()
     {
         StartGame();
-        Debug.Log(demoManager.IsDemo);
+        Debug.Log(demoManager!=null && demoManager.IsDemo);
     }
     /// <summary>
     /// The event context is built in Awake so it exists before Start plays the first sequence.
