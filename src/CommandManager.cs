@@ -95,7 +95,6 @@ public class CommandManager : MonoBehaviour
             command != null
         )
         .Where(CanUse)
-        .Where(CanUse)
         .ToList();
     }
 
