@@ -1,5 +1,4 @@
 using System;
-using System.Security.Claims;
 using UnityEngine;
 
 /// <summary>
