@@ -81,7 +81,7 @@ public class CommandButton : MonoBehaviour
         var context=PersistentRoot.Instance.EventContextProvider.Context;
         context.command = command;
 
-        successRateText.text = (JudgeCalculator.CalculateSuccessRate(context)).ToString();
+        successRateText.text = JudgeCalculator.CalculateSuccessRate(context).ToString();
 
         descriptionText.text=PersistentRoot.Instance.Recognition.Resolve(command.description);
         
